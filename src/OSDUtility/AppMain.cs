@@ -182,10 +182,11 @@ namespace OSDUtility
             }
         }
         /// <summary>
-        /// This is empty, so every trace call in this class does nothing.
+        /// Hands the text on to MainForm's debug trace window.
         /// </summary>
         private static void DebugInfoTrace(string dbgInfo)
         {
+            MainForm.DebugInfoTrace(dbgInfo);
         }
 
         private static void DebugInfoTrace(Exception ex)
@@ -345,8 +346,9 @@ namespace OSDUtility
 
         /// <summary>
         /// NotifyIcon only opens its menu on a right click. A left click calls the non-public
-        /// ShowContextMenu through reflection, so both buttons open the same menu. Both also
-        /// re-enable MainForm's icon timer.
+        /// ShowContextMenu through reflection, or opens the menu at the cursor where there is no
+        /// such method, so both buttons open the same menu. Both also re-enable MainForm's icon
+        /// timer.
         /// </summary>
         private void notifyIcon1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
@@ -356,9 +358,11 @@ namespace OSDUtility
  
                 //click left to show up context menu
                 System.Reflection.MethodInfo mi = typeof(System.Windows.Forms.NotifyIcon).GetMethod("ShowContextMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                // mi is null if the framework has no such private method, and then this line
-                // throws.
-                mi.Invoke(NotifyIconUI.notifyIcon1, null);
+                // mi is null if the framework has no such private method (Mono).
+                if (mi != null)
+                    mi.Invoke(NotifyIconUI.notifyIcon1, null);
+                else
+                    NotifyIconUI.notifyIcon1.ContextMenuStrip.Show(System.Windows.Forms.Control.MousePosition);
 
             }
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
