@@ -181,27 +181,45 @@ namespace OSDUtility.Tests
             Assert.Equal(0x66, ReadEC(0x22, 0x0e));
         }
 
+        /// <summary>
+        /// Counts the system commands that reach the default window procedure.
+        /// </summary>
+        private class OSDProbe : MyPerPixelAlphaForm
+        {
+            public int SysCommands;
+
+            protected override void DefWndProc(ref Message m)
+            {
+                if (m.Msg == 0x112)
+                    SysCommands++;
+                base.DefWndProc(ref m);
+            }
+        }
+
         [Fact]
         public void OSDWindowIsClosedByMainFormOnlyAndDraggedFromAnyPoint()
         {
+            using (OSDProbe osd = new OSDProbe())
+            {
+                osd.Show();
+                osd.Close();
+                Assert.True(osd.Visible);
+
+                MethodInfo wndProc = typeof(MyPerPixelAlphaForm).GetMethod("WndProc", Private);
+                object[] hitTest = { Message.Create(osd.Handle, 0x84, IntPtr.Zero, IntPtr.Zero) };
+                wndProc.Invoke(osd, hitTest);
+                Assert.Equal((IntPtr)2, ((Message)hitTest[0]).Result);
+
+                wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0x112, (IntPtr)0xF060, IntPtr.Zero) });
+                Assert.Equal(0, osd.SysCommands);
+                wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0x112, (IntPtr)0xF020, IntPtr.Zero) });
+                Assert.Equal(1, osd.SysCommands);
+            }
+
             Start();
-            Form osd = (Form)typeof(MainForm).GetField("m_OSD", Private).GetValue(m_MainForm);
-            Assert.True(osd.Visible);
-            osd.Close();
-            Assert.True(osd.Visible);
-
-            MethodInfo wndProc = typeof(MyPerPixelAlphaForm).GetMethod("WndProc", Private);
-            object[] hitTest = { Message.Create(osd.Handle, 0x84, IntPtr.Zero, IntPtr.Zero) };
-            wndProc.Invoke(osd, hitTest);
-            Assert.Equal((IntPtr)2, ((Message)hitTest[0]).Result);
-
-            int closing = 0;
-            osd.Closing += delegate { closing++; };
-            wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0x112, (IntPtr)0xF060, IntPtr.Zero) });
-            Assert.Equal(0, closing);
-
+            Form mainOSD = (Form)typeof(MainForm).GetField("m_OSD", Private).GetValue(m_MainForm);
             m_MainForm.Close();
-            Assert.True(osd.IsDisposed);
+            Assert.True(mainOSD.IsDisposed);
         }
 
         [Fact]
