@@ -20,8 +20,9 @@ class PerPixelAlphaForm : Form
     /// </summary>
     public void SetBitmap(Bitmap bitmap, byte opacity, Point p) {
         Bitmap NewBitmap = new Bitmap(bitmap.Width, bitmap.Height);
-        using (Graphics g = Graphics.FromImage(NewBitmap)) {
-            g.DrawImage(new Bitmap(bitmap), new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+        using (Graphics g = Graphics.FromImage(NewBitmap))
+        using (Bitmap copy = new Bitmap(bitmap)) {
+            g.DrawImage(copy, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
         }
         for (int y = 0; y < NewBitmap.Height; y++)
         {
@@ -67,6 +68,7 @@ class PerPixelAlphaForm : Form
                             Win32.DeleteObject(hBitmap);
                         }
                         Win32.DeleteDC(MemDc);
+                        NewBitmap.Dispose();
                     }
                 }
             }

@@ -182,16 +182,18 @@ namespace OSDUtility.Tests
         }
 
         /// <summary>
-        /// Counts the system commands that reach the default window procedure.
+        /// Counts the system commands and caption mouse-downs that reach the default window procedure.
         /// </summary>
         private class OSDProbe : MyPerPixelAlphaForm
         {
-            public int SysCommands;
+            public int SysCommands, CaptionDowns;
 
             protected override void DefWndProc(ref Message m)
             {
                 if (m.Msg == 0x112)
                     SysCommands++;
+                if (m.Msg == 0xA1 && m.WParam == (IntPtr)2)
+                    CaptionDowns++;
                 base.DefWndProc(ref m);
             }
         }
@@ -214,6 +216,8 @@ namespace OSDUtility.Tests
                 Assert.Equal(0, osd.SysCommands);
                 wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0x112, (IntPtr)0xF020, IntPtr.Zero) });
                 Assert.Equal(1, osd.SysCommands);
+                wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0xA1, (IntPtr)2, IntPtr.Zero) });
+                Assert.Equal(1, osd.CaptionDowns);
             }
 
             Start();

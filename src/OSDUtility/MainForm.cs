@@ -88,7 +88,8 @@ namespace OSDUtility
                 NotifyIconUI.Special_HK.Checked = true;
                 NotifyIconUI.notifyIcon1.Icon = NotifyIconUI.ico_SHK_On;
             }
-            m_OSD.SetBitmap(NotifyIconUI.notifyIcon1.Icon.ToBitmap(), 255, m_OSD.Location);
+            using (System.Drawing.Bitmap bitmap = NotifyIconUI.notifyIcon1.Icon.ToBitmap())
+                m_OSD.SetBitmap(bitmap, 255, m_OSD.Location);
         }
 
         /// <summary>

@@ -69,9 +69,9 @@ namespace OSDUtility
             // http://msdn.microsoft.com/en-us/library/ms645619(VS.85).aspx
             if ((m.Msg == (int)WindowManagement.WMessages.WM_NCLBUTTONDOWN) && (m.WParam == (System.IntPtr)WIN32_API.HT_CAPTION))
             {
-                // A caption mouse-down is marked handled here instead of being passed to the
-                // default window procedure.
-                m.Result = (System.IntPtr)0;
+                // A caption mouse-down goes on to the default window procedure, which starts the
+                // move loop that drags the window.
+                base.WndProc(ref m);
                 return;
             }
             // Do not trap any other message unless fully understand what the result is...
