@@ -20,9 +20,8 @@ class PerPixelAlphaForm : Form
     /// </summary>
     public void SetBitmap(Bitmap bitmap, byte opacity, Point p) {
         Bitmap NewBitmap = new Bitmap(bitmap.Width, bitmap.Height);
-        using (Graphics g = Graphics.FromImage(NewBitmap))
-        using (Bitmap copy = new Bitmap(bitmap)) {
-            g.DrawImage(copy, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+        using (Graphics g = Graphics.FromImage(NewBitmap)) {
+            g.DrawImage(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
         }
         for (int y = 0; y < NewBitmap.Height; y++)
         {
