@@ -35,9 +35,9 @@ class PerPixelAlphaForm : Form
             }
         }
 
-        IntPtr dBmp = Win32.GetDC(IntPtr.Zero);
+        IntPtr ScreenDc = Win32.GetDC(IntPtr.Zero);
         {
-            IntPtr MemDc = Win32.CreateCompatibleDC(dBmp);
+            IntPtr MemDc = Win32.CreateCompatibleDC(ScreenDc);
             {
                 IntPtr hBitmap = IntPtr.Zero;
                 {
@@ -46,20 +46,20 @@ class PerPixelAlphaForm : Form
                         
                         hBitmap = NewBitmap.GetHbitmap(Color.FromArgb(0x00));
                         OldBmp = Win32.SelectObject(MemDc, hBitmap);
-                        Win32.Size s = new Win32.Size(bitmap.Width, bitmap.Height);
-                        Win32.Point s1 = new Win32.Point(0, 0);
-                        Win32.Point toplef = new Win32.Point(p.X, p.Y);
-                        Win32.BLENDFUNCTION bm = new Win32.BLENDFUNCTION();
-                        bm.BlendOp = Win32.AC_SRC_OVER;
-                        bm.BlendFlags = 0;
-                        bm.SourceConstantAlpha = opacity;
-                        bm.AlphaFormat = Win32.AC_SRC_ALPHA;
+                        Win32.Size size = new Win32.Size(bitmap.Width, bitmap.Height);
+                        Win32.Point pointSource = new Win32.Point(0, 0);
+                        Win32.Point topPos = new Win32.Point(p.X, p.Y);
+                        Win32.BLENDFUNCTION blend = new Win32.BLENDFUNCTION();
+                        blend.BlendOp = Win32.AC_SRC_OVER;
+                        blend.BlendFlags = 0;
+                        blend.SourceConstantAlpha = opacity;
+                        blend.AlphaFormat = Win32.AC_SRC_ALPHA;
                         // The layered window's position and size are set here, so p decides where
                         // it appears.
-                        Win32.UpdateLayeredWindow(this.Handle, dBmp, ref toplef, ref s, MemDc, ref s1, 0, ref bm, Win32.ULW_ALPHA);
+                        Win32.UpdateLayeredWindow(this.Handle, ScreenDc, ref topPos, ref size, MemDc, ref pointSource, 0, ref blend, Win32.ULW_ALPHA);
                         } 
                     finally {
-                        Win32.ReleaseDC(IntPtr.Zero, dBmp);
+                        Win32.ReleaseDC(IntPtr.Zero, ScreenDc);
                         if (hBitmap != IntPtr.Zero) {
                             // The old bitmap must be selected back in before DeleteObject, because
                             // a bitmap still selected into a DC cannot be deleted.
