@@ -111,7 +111,7 @@ namespace OSDUtility
 
                         // This must be built before Application.Run, because the tray icon and
                         // menu items are statics that MainForm and the click handlers use.
-                        var UI = new NotifyIconUI();
+                        new NotifyIconUI();
 
                         System.Windows.Forms.Application.Run(new MainForm(args));
 
@@ -303,11 +303,9 @@ namespace OSDUtility
             System.Reflection.Assembly myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
             System.IO.Stream myStream = myAssembly.GetManifestResourceStream("BrgVolOSD.images.SHK_Init.ico");
             ico_SHK_Init = new System.Drawing.Icon(myStream);
-            System.Reflection.Assembly myAssembly1 = System.Reflection.Assembly.GetExecutingAssembly();
-            myStream = myAssembly1.GetManifestResourceStream("BrgVolOSD.images.22.ico");
+            myStream = myAssembly.GetManifestResourceStream("BrgVolOSD.images.22.ico");
             ico_SHK_On = new System.Drawing.Icon(myStream);
-            System.Reflection.Assembly myAssembly2 = System.Reflection.Assembly.GetExecutingAssembly();
-            myStream = myAssembly2.GetManifestResourceStream("BrgVolOSD.images.00.ico");
+            myStream = myAssembly.GetManifestResourceStream("BrgVolOSD.images.00.ico");
             ico_SHK_Off = new System.Drawing.Icon(myStream);
 
 
