@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using InformationTrace;
 using Microsoft.Win32;
+using Pinvoke.OSDKB.Win32;
 using Xunit;
 
 namespace OSDUtility.Tests
@@ -192,7 +193,7 @@ namespace OSDUtility.Tests
             {
                 if (m.Msg == 0x112)
                     SysCommands++;
-                if (m.Msg == 0xA1 && m.WParam == (IntPtr)2)
+                if (m.Msg == (int)WindowManagement.WMessages.WM_NCLBUTTONDOWN && m.WParam == (IntPtr)WIN32_API.HTCAPTION)
                     CaptionDowns++;
                 base.DefWndProc(ref m);
             }
@@ -208,15 +209,15 @@ namespace OSDUtility.Tests
                 Assert.True(osd.Visible);
 
                 MethodInfo wndProc = typeof(MyPerPixelAlphaForm).GetMethod("WndProc", Private);
-                object[] hitTest = { Message.Create(osd.Handle, 0x84, IntPtr.Zero, IntPtr.Zero) };
+                object[] hitTest = { Message.Create(osd.Handle, (int)WindowManagement.WMessages.WM_NCHITTEST, IntPtr.Zero, IntPtr.Zero) };
                 wndProc.Invoke(osd, hitTest);
-                Assert.Equal((IntPtr)2, ((Message)hitTest[0]).Result);
+                Assert.Equal((IntPtr)WIN32_API.HTCAPTION, ((Message)hitTest[0]).Result);
 
-                wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0x112, (IntPtr)0xF060, IntPtr.Zero) });
+                wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0x112, (IntPtr)WIN32_API.SC_CLOSE, IntPtr.Zero) });
                 Assert.Equal(0, osd.SysCommands);
                 wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0x112, (IntPtr)0xF020, IntPtr.Zero) });
                 Assert.Equal(1, osd.SysCommands);
-                wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, 0xA1, (IntPtr)2, IntPtr.Zero) });
+                wndProc.Invoke(osd, new object[] { Message.Create(osd.Handle, (int)WindowManagement.WMessages.WM_NCLBUTTONDOWN, (IntPtr)WIN32_API.HTCAPTION, IntPtr.Zero) });
                 Assert.Equal(1, osd.CaptionDowns);
             }
 
