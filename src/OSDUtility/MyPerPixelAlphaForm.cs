@@ -67,7 +67,7 @@ namespace OSDUtility
 
             // WM_NCLBUTTONDOWN message
             // http://msdn.microsoft.com/en-us/library/ms645619(VS.85).aspx
-            if ((m.Msg == (int)WindowManagement.WMessages.WM_NCLBUTTONDOWN) && (m.WParam == (System.IntPtr)WIN32_API.HT_CAPTION))
+            if ((m.Msg == (int)WindowManagement.WMessages.WM_NCLBUTTONDOWN) && (m.WParam == (System.IntPtr)WIN32_API.HTCAPTION))
             {
                 // A caption mouse-down goes on to the default window procedure, which starts the
                 // move loop that drags the window.

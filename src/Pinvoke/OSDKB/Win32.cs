@@ -7,7 +7,6 @@ namespace Pinvoke.OSDKB.Win32
     {
         public const int SC_CLOSE = 0xF060;
         public const int HTCAPTION = 2;
-        public const int HT_CAPTION = 2;
     }
 
     public class WindowManagement
