@@ -273,8 +273,8 @@ namespace OSDUtility
             sku = System.Runtime.InteropServices.Marshal.PtrToStringUni(GetSku());
 
             System.OperatingSystem os = System.Environment.OSVersion;
-            int b = String.Compare(os.Version.ToString(), "6.1.9", true);
-            if (b < 0) OSversion = "Win7"; else OSversion = "Win8";
+            int versionOrder = String.Compare(os.Version.ToString(), "6.1.9", true);
+            if (versionOrder < 0) OSversion = "Win7"; else OSversion = "Win8";
 
             int iGetLanguage = GetUserDefaultUILanguage();
             KeyMode_Str = KeyMode_Str_Eng;
